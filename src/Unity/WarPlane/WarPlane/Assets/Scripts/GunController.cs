@@ -49,7 +49,7 @@ public class GunController : MonoBehaviour
     }
 
     private void LookTowardsMouse(){
-        Vector2 lookDir = cam.ScreenToWorldPoint(Input.mousePosition) - rb.position;
+        Vector2 lookDir = (Vector2)cam.ScreenToWorldPoint(Input.mousePosition) - rb.position;
         float angle = Mathf.Atan2(lookDir.y, lookDir.x) * Mathf.Rad2Deg - 90; 
         rb.rotation = angle;
     }
