@@ -29,6 +29,6 @@ static void Show()
     var texts = Object.FindObjectsOfType<Text>().Where(text => text.text != "").Select(text => text.gameObject.name + " " + text.text);
     Console.WriteLine($"scene {Engine.Scene}: " + string.Join(", ", texts));
     var bodies = Object.FindObjectsOfType<Rigidbody2D>().Where(body => body.GetComponent<GunController>() == null)
-        .Select(body => $"{body.gameObject.name} {body.position}" + (body.GetComponent<Plane>() is Plane plane ? $" hp {plane.GetHealthInPercent():0.0}" : ""));
-    if (bodies.Any()) Console.WriteLine("  " + string.Join(", ", bodies));
+        .Select(body => $"{body.gameObject.name} {body.position}" + (body.GetComponent<Plane>() is Plane plane ? $" hp {plane.GetHealthInPercent():0.0}" : "")).ToList();
+    if (bodies.Count > 0) Console.WriteLine("  " + string.Join(", ", bodies));
 }
