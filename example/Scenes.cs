@@ -60,7 +60,7 @@ public static class Scenes
 
         var levelManager = new GameObject("LevelManager").AddComponent<LevelManager>();
         Set(levelManager, "ingredientTexts", ingredients.Select(ingredient => Text(ingredient, canvas)).ToArray());
-        Set(levelManager, "ingredientAmounts", new int[3]);
+        Set(levelManager, "ingredientAmounts", new int[ingredients.Length]);
         Set(levelManager, "sellCanvas", sellCanvas);
         Set(levelManager, "upgradeCanvas", upgradeCanvas);
         Texts(levelManager, canvas);
