@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 public static class Scenes
 {
-    const float FrameLength = 0.02f;
+    public const float FrameLength = 0.02f;
     static readonly string[] ingredients = { "koko", "strawberry", "vanila" };
 
     public static void Start()

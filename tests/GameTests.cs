@@ -24,7 +24,7 @@ public class GameTests
         foreach (var (button, scene) in new[] { ("StartGame", 1), ("LoadEndScreen", 2), ("LoadMainMenu", 0) })
         {
             Scenes.Press(button);
-            Scenes.Wait(0.04f);
+            Scenes.Wait(2 * Scenes.FrameLength);
             Assert.Equal(scene, Engine.Scene);
             Assert.Single(FindObjectsOfType<AudioManager>());
         }
@@ -56,12 +56,12 @@ public class GameTests
     {
         StartGame();
         int frames = 1;
-        for (; Planes().Length == 0; frames++) Scenes.Wait(0.02f);
+        for (; Planes().Length == 0; frames++) Scenes.Wait(Scenes.FrameLength);
         Assert.InRange(frames, 50, 52);
         var first = Assert.Single(Planes());
         Assert.Equal(10, Math.Abs(first.transform.position.x));
 
-        Scenes.Wait(0.02f);
+        Scenes.Wait(Scenes.FrameLength);
         Assert.True(first.GetComponent<Rigidbody2D>().velocity.x * first.transform.position.x < 0);
         Scenes.Wait(1);
         Assert.Contains(Planes(), plane => plane != first);
@@ -73,8 +73,8 @@ public class GameTests
     public void HitsWearAPlaneDownAndItsFallBringsFiveOfItsIngredient()
     {
         StartGame();
-        while (Planes().Length == 0) Scenes.Wait(0.02f);
-        Scenes.Wait(0.02f);
+        while (Planes().Length == 0) Scenes.Wait(Scenes.FrameLength);
+        Scenes.Wait(Scenes.FrameLength);
         Destroy(FindObjectOfType<PlaneSpawner>().gameObject);
         var plane = Planes()[0];
         plane.GetComponent<Rigidbody2D>().velocity = default;
@@ -192,7 +192,7 @@ public class GameTests
     static void StartGame()
     {
         Scenes.Press("StartGame");
-        Scenes.Wait(0.02f);
+        Scenes.Wait(Scenes.FrameLength);
     }
 
     static Plane[] Planes() => FindObjectsOfType<Plane>();
